@@ -1,5 +1,4 @@
 using Interfaces;
-using Interfaces.Core.Constants;
 using Interfaces.Core.EmbeddedResource;
 using System.Collections.Generic;
 using System.Globalization;

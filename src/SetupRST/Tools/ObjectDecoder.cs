@@ -73,9 +73,7 @@ namespace SetupRST.Tools
             {
                 foreach (var prop in properties)
                 {
-                    // A property returning null throws here, which drops the whole result to the
-                    // outer catch.
-                    toReturn.Append("{" + prop.Name + " : " + prop.GetValue(obj).ToString() + "} ");
+                    toReturn.Append("{" + prop.Name + " : " + (prop.GetValue(obj) ?? "Null").ToString() + "} ");
                 }
             }
             return toReturn.ToString();

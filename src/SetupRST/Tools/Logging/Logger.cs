@@ -6,7 +6,6 @@ using SetupRST.Tools;
 using System;
 using System.IO;
 using System.Diagnostics;
-using Interfaces.Core.Constants;
 
 namespace SetupRST.Tools.Logging
 {

@@ -1,0 +1,10 @@
+namespace Interfaces.Core.SystemApi
+{
+    public interface IFileSystem
+    {
+        IPath Path { get; }
+        IFile File { get; }
+
+        void DeleteIfSymlink(string path);
+    }
+}

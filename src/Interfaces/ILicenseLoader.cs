@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Interfaces
+{
+    public interface ILicenseLoader
+    {
+        string LicenseContent { get; }
+
+        Task LoadLicenseAsync();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Interfaces.Logging
+{
+    public interface ILogEntryFormatter
+    {
+        string Format(string message, LogLevel level);
+    }
+}

@@ -1,0 +1,4 @@
+namespace Interfaces.Logging
+{
+    public enum LogLevel { Info, Warn, Error }
+}

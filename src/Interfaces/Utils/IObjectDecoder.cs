@@ -1,0 +1,7 @@
+namespace Interfaces.Utils
+{
+    public interface IObjectDecoder
+    {
+        string DecodeObjData(object obj);
+    }
+}
