@@ -132,9 +132,7 @@ namespace SetupRST.Tools.Logging
                 lock (_writerLock)
                 {
                     message = _formatter.Format(message, level);
-                    // The size check counts the message bytes but not the newline, so the file can
-                    // exceed the limit by a line break.
-                    if(_logWriter.BaseStream.Length + _logWriter.Encoding.GetByteCount(message) > _config.ArchiveAboveSize)
+                    if(_logWriter.BaseStream.Length + _logWriter.Encoding.GetByteCount(message + _logWriter.NewLine) > _config.ArchiveAboveSize)
                     {
                         // new message will make log too big -> archive
                         if(TryToArchive())
