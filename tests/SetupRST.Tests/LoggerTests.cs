@@ -132,7 +132,7 @@ namespace SetupRST.Tests
         {
             public string Format(string message, LogLevel level)
             {
-                if (message == "bad")
+                if (message == "bad" || message == "Logging initiated")
                 {
                     throw new InvalidOperationException("format failed");
                 }

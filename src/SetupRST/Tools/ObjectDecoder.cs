@@ -32,7 +32,7 @@ namespace SetupRST.Tools
                 {
                     foreach (var item in list)
                     {
-                        toReturn.Append(GetObjectPropertiesAndValues(item) + " ");
+                        toReturn.Append(GetObjectPropertiesAndValues(item ?? "Null") + " ");
                     }
                 }
                 else

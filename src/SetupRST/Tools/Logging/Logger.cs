@@ -26,6 +26,7 @@ namespace SetupRST.Tools.Logging
 
         private ILoggerConfig _config;
         private bool _disposed = false;
+        private bool _rebuildingWriter = false;
         private StreamWriter _logWriter;
         private object _writerLock = new object();
 
@@ -61,8 +62,11 @@ namespace SetupRST.Tools.Logging
         /// </summary>
         public void ChangeConfig(ILoggerConfig config)
         {
-            _config = config;
-            SetupLogWriter();
+            lock (_writerLock)
+            {
+                _config = config;
+                SetupLogWriter();
+            }
         }
         public void Dispose()
         {
@@ -132,14 +136,12 @@ namespace SetupRST.Tools.Logging
                 lock (_writerLock)
                 {
                     message = _formatter.Format(message, level);
-                    if(_logWriter.BaseStream.Length + _logWriter.Encoding.GetByteCount(message + _logWriter.NewLine) > _config.ArchiveAboveSize)
+                    if(!_rebuildingWriter && _logWriter.BaseStream.Length + _logWriter.Encoding.GetByteCount(message + _logWriter.NewLine) > _config.ArchiveAboveSize)
                     {
-                        // new message will make log too big -> archive
-                        if(TryToArchive())
-                        {
-                            _logWriter.WriteLine(message);
-                        }
-                        // else skip this message, to avoid endless loop of archivaion try
+                        // new message will make log too big -> archive; when that fails the
+                        // reopened current file takes the message
+                        TryToArchive();
+                        _logWriter.WriteLine(message);
                     }
                     else
                     {
@@ -155,7 +157,10 @@ namespace SetupRST.Tools.Logging
                                      string.Format("Error while logging, message {0}, level {1} : {2} {3}",
                                      message, level, Environment.NewLine, ex.ToString()),
                                      EventLogEntryType.Warning);
-                SetupLogWriter();
+                lock (_writerLock)
+                {
+                    RebuildLogWriter();
+                }
             }
         }
 
@@ -208,7 +213,7 @@ namespace SetupRST.Tools.Logging
         }
 
         /// <summary>
-        /// Returns false on any failure so Log drops the message rather than retrying archiving.
+        /// Returns false on any failure, after reporting it and reopening the current file.
         /// </summary>
         private bool TryToArchive()
         {
@@ -225,11 +230,35 @@ namespace SetupRST.Tools.Logging
                 _fileSystem.File.Delete(logAbsPath);
                 SetupLogWriter();
             }
-            catch
+            catch (Exception ex)
             {
+                EventLog.WriteEntry("SetupRST", "Error while archiving the log : " + ex.ToString(),
+                                    EventLogEntryType.Warning);
+                RebuildLogWriter();
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Reopens the log after a failure. While it runs, its "Logging initiated" line neither
+        /// archives nor rebuilds again, so a lasting failure cannot recurse without end.
+        /// </summary>
+        private void RebuildLogWriter()
+        {
+            if (_rebuildingWriter)
+            {
+                return;
+            }
+            _rebuildingWriter = true;
+            try
+            {
+                SetupLogWriter();
+            }
+            finally
+            {
+                _rebuildingWriter = false;
+            }
         }
     }
 }
