@@ -213,9 +213,9 @@ namespace SetupRST.Tools.Logging
         }
 
         /// <summary>
-        /// Returns false on any failure, after reporting it and reopening the current file.
+        /// On any failure, reports it and reopens the current file.
         /// </summary>
-        private bool TryToArchive()
+        private void TryToArchive()
         {
             try
             {
@@ -235,9 +235,7 @@ namespace SetupRST.Tools.Logging
                 EventLog.WriteEntry("SetupRST", "Error while archiving the log : " + ex.ToString(),
                                     EventLogEntryType.Warning);
                 RebuildLogWriter();
-                return false;
             }
-            return true;
         }
 
         /// <summary>
