@@ -33,24 +33,24 @@ namespace SetupRST.Tools
         /// "SetupRST.License.fr-FR.html" yields "fr-FR". A name with fewer than three parts would
         /// throw here.
         /// </summary>
-        private IEnumerable<string> GetSupportedPrefixes()
+        private IEnumerable<string> GetSupportedLangTags()
         {
-            var letters = new List<string>(); 
+            var langTags = new List<string>(); 
             foreach(var str in _embeddedResourceExtractor.GetEnumerableResources())
             {
                 if(str.StartsWith(_prefix))
                 {
                     var words = str.Split('.');
-                    letters.Add(words[2]);
+                    langTags.Add(words[2]);
                 }
             }
-            return letters;
+            return langTags;
         }
 
         private async Task<string> GetLocalizedLicenseAsync()
         {
-            string prefix = GetLicenseTagForCurrnetUILanguage();
-            string resourceName = GetManifestLicenseName(prefix);
+            string tag = GetLicenseTagForCurrnetUILanguage();
+            string resourceName = GetManifestLicenseName(tag);
             return await _embeddedResourceExtractor.ExtractToString(resourceName);
         }
 
@@ -62,7 +62,7 @@ namespace SetupRST.Tools
         /// </summary>
         private string GetLicenseTagForCurrnetUILanguage()
         {
-            var supportedLangTags = GetSupportedPrefixes();
+            var supportedLangTags = GetSupportedLangTags();
             var tag = string.Empty;
             var twoLetterLangName = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
             // The region comes from the system region, not the UI culture, so "fr" with a Canadian
