@@ -141,12 +141,8 @@ namespace SetupRST.Tools.Logging
                         // new message will make log too big -> archive; when that fails the
                         // reopened current file takes the message
                         TryToArchive();
-                        _logWriter.WriteLine(message);
                     }
-                    else
-                    {
-                        _logWriter.WriteLine(message);
-                    }
+                    _logWriter.WriteLine(message);
                 }
             }
             catch (Exception ex)
